@@ -176,7 +176,7 @@ namespace JALMENO.LED
             y = tempText.PartInfo.iY;
             // Digit images are loaded from LED_Numbers\<char>.jpg under the application base
             // directory.
-            string bmpNumberFolder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LED_Numbers\\");
+            string bmpNumberFolder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LED_Numbers");
             //***************位图类****************//
             User_MoveSet MoveSet = new User_MoveSet(); //动画块设置//
             MoveSet.bClear = true;//清除边框//
