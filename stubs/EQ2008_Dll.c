@@ -205,9 +205,10 @@ int User_AddProgram(int CardNum, BOOL bWaitToEnd, int iPlayTime)
 
 int User_DelProgram(int CardNum, int iProgramIndex)
 {
-    Card *card = find_card(CardNum);
+    Card *card;
     if (!find_program(CardNum, iProgramIndex))
         return 0;
+    card = find_card(CardNum);
     free(card->programs[iProgramIndex]);
     memmove(&card->programs[iProgramIndex], &card->programs[iProgramIndex + 1],
         (card->iProgramCount - iProgramIndex - 1) * sizeof(Program *));
@@ -277,16 +278,21 @@ static Program *find_picture(int CardNum, int iBmpPartNum, int iProgramIndex)
     return program;
 }
 
+static BOOL bitmap_size(int CardNum, void *hBitmap, unsigned int *iWidth, unsigned int *iHeight)
+{
+    if (!hBitmap || GdipGetImageWidth(hBitmap, iWidth) != 0 || GdipGetImageHeight(hBitmap, iHeight) != 0) {
+        report("card %d: bad bitmap handle", CardNum);
+        return 0;
+    }
+    return 1;
+}
+
 BOOL User_AddBmp(int CardNum, int iBmpPartNum, void *hBitmap, User_MoveSet *pMoveSet, int iProgramIndex)
 {
     Program *program = find_picture(CardNum, iBmpPartNum, iProgramIndex);
     unsigned int iWidth, iHeight;
-    if (!program)
+    if (!program || !bitmap_size(CardNum, hBitmap, &iWidth, &iHeight))
         return 0;
-    if (!hBitmap || GdipGetImageWidth(hBitmap, &iWidth) != 0 || GdipGetImageHeight(hBitmap, &iHeight) != 0) {
-        report("card %d: bad bitmap handle", CardNum);
-        return 0;
-    }
     append(program, iBmpPartNum, " | image %ux%u " MOVE_FORMAT, iWidth, iHeight, MOVE_ARGS(*pMoveSet));
     return 1;
 }
@@ -393,12 +399,8 @@ BOOL User_RealtimeSendData(int CardNum, int x, int y, int iWidth, int iHeight, v
 {
     Card *card = find_connected(CardNum);
     unsigned int iBmpWidth, iBmpHeight;
-    if (!card)
+    if (!card || !bitmap_size(CardNum, hBitmap, &iBmpWidth, &iBmpHeight))
         return 0;
-    if (!hBitmap || GdipGetImageWidth(hBitmap, &iBmpWidth) != 0 || GdipGetImageHeight(hBitmap, &iBmpHeight) != 0) {
-        report("card %d: bad bitmap handle", CardNum);
-        return 0;
-    }
     report("card %d: realtime image %ux%u at %d,%d %dx%d", CardNum, iBmpWidth, iBmpHeight, x, y, iWidth, iHeight);
     return 1;
 }

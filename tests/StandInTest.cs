@@ -1,4 +1,3 @@
-using JALMENO.LED;
 using System;
 using System.IO;
 using System.Linq;
