@@ -80,8 +80,8 @@ namespace JALMENO.LED
                 tempText.PartInfo.FrameColor = 0;  //画框颜色//
                 tempText.PartInfo.iFrameMode = 0;  //边框流动方式//
                 // The leading @ selects the vertical form of the font, which goes with the axis
-                // swap for vertical entries below.
-                tempText.FontInfo.strFontName = "@宋体";//字体：名称//
+                // swap for vertical entries below; horizontal entries keep the plain font.
+                tempText.FontInfo.strFontName = ledModel.IsVertical ? "@宋体" : "宋体";//字体：名称//
                 // Static entries get hold time -1 and action type 1 instead of the scrolling
                 // preset.
                 if (!ledModel.IsMove) {

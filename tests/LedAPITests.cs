@@ -68,16 +68,20 @@ namespace JALMENO.LED.Tests
             var moving = Row(1, "乙");
             moving.FontSize = 16;
             moving.FontColor = Led2008.g_iRed;
+            var vertical = Row(1, "丙");
+            vertical.IsVertical = true;
 
-            LedAPI.UpdateLEDScreen(new List<LedScreenInfo> { framedStatic, moving });
+            LedAPI.UpdateLEDScreen(new List<LedScreenInfo> { framedStatic, moving, vertical });
 
             var areas = Report("card 1: program 0 area");
             Assert.Contains(" frame 5 ", areas[0]);
-            Assert.Contains("font @宋体 12 bold 0 italic 0 underline 0 color 0xFF00 ", areas[0]);
+            Assert.Contains("font 宋体 12 bold 0 italic 0 underline 0 color 0xFF00 ", areas[0]);
             Assert.Contains("action 1 speed 10 hold -1 ", areas[0]);
             Assert.Contains(" frame 0 ", areas[1]);
-            Assert.Contains("font @宋体 16 bold 0 italic 0 underline 0 color 0xFF ", areas[1]);
+            Assert.Contains("font 宋体 16 bold 0 italic 0 underline 0 color 0xFF ", areas[1]);
             Assert.Contains("action 3 speed 10 hold 10 ", areas[1]);
+            // the vertical form of the font only for vertical rows
+            Assert.Contains("font @宋体 12 ", areas[2]);
         }
 
         [Theory]
