@@ -434,7 +434,9 @@ namespace JALMENO.LED
         {
             // Image.FromFile opens the file, and the copy is scaled to iWidth x iHeight. For
             // example, a 64x32 file with 16,8 passed in becomes a 16x8 bitmap.
-            System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(strBmpFile),iWidth,iHeight);
+            System.Drawing.Image image = System.Drawing.Image.FromFile(strBmpFile);
+            System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(image,iWidth,iHeight);
+            image.Dispose();
             // GetHbitmap makes a separate GDI bitmap handle that must be released with
             // DeleteObject; disposing the managed Bitmap does not free it.
             IntPtr pIntPtr = bmp.GetHbitmap();
@@ -451,11 +453,12 @@ namespace JALMENO.LED
             {
                 throw new LedException("添加图片句柄失败！",ex);
             }
-            // This runs only on success. When the call throws, the handle and bitmap are not
-            // released on that path.
-            DeleteObject(pIntPtr);
-            bmp.Dispose();
-            bmp = null;
+            finally
+            {
+                DeleteObject(pIntPtr);
+                bmp.Dispose();
+                bmp = null;
+            }
             return retValue;
         }
 

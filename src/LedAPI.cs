@@ -210,25 +210,28 @@ namespace JALMENO.LED
             BmpZone.PartInfo.iY = y;
 
 
-            // The loop runs last character first, so the merged image stacks digits in reverse:
-            // "3456" gives 6, 5, 4, 3 from the top.
-            for (int i = numbers.Length-1; i >=0; i--)
-            {
-                string numberStr = numbers.Substring(i, 1);
-                if (!Directory.Exists(bmpNumberFolder))
-                {
-                    throw new LedException("LED图片数字文件夹{"+bmpNumberFolder+"}不存在！请联系客服人员！");
-                }
-                // Each digit is scaled to 6x4. A character with no matching jpg makes FromFile
-                // throw FileNotFoundException, not LedException, so it escapes the per-card catch.
-                System.Drawing.Bitmap bitMap = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(Path.Combine(bmpNumberFolder, numberStr + ".jpg")),6, 4);   //动态加载图片到位图类//
-                listBmp.Add(bitMap);
-            }
-            // An empty digit list cannot reach here, because callers check LedNoContent for
-            // whitespace first. MergerImg would still throw on zero images.
-            var bmp = MergerImg(listBmp.ToArray());
+            System.Drawing.Bitmap bmp = null;
             try
             {
+                // The loop runs last character first, so the merged image stacks digits in reverse:
+                // "3456" gives 6, 5, 4, 3 from the top.
+                for (int i = numbers.Length-1; i >=0; i--)
+                {
+                    string numberStr = numbers.Substring(i, 1);
+                    if (!Directory.Exists(bmpNumberFolder))
+                    {
+                        throw new LedException("LED图片数字文件夹{"+bmpNumberFolder+"}不存在！请联系客服人员！");
+                    }
+                    // Each digit is scaled to 6x4. A character with no matching jpg makes FromFile
+                    // throw FileNotFoundException, not LedException, so it escapes the per-card catch.
+                    System.Drawing.Image image = System.Drawing.Image.FromFile(Path.Combine(bmpNumberFolder, numberStr + ".jpg"));
+                    System.Drawing.Bitmap bitMap = new System.Drawing.Bitmap(image,6, 4);   //动态加载图片到位图类//
+                    image.Dispose();
+                    listBmp.Add(bitMap);
+                }
+                // An empty digit list cannot reach here, because callers check LedNoContent for
+                // whitespace first. MergerImg would still throw on zero images.
+                bmp = MergerImg(listBmp.ToArray());
                 Led2008.AddBmpZone2(ledModel.CardNo, bmp, BmpZone, MoveSet, programIndex);
             }
             catch (LedException ex)
@@ -239,9 +242,9 @@ namespace JALMENO.LED
             {
                 try
                 {
-                    // AddBmpZone2 has already disposed this bitmap on its way out; the repeat
-                    // Dispose is a no-op.
-                    bmp.Dispose();
+                    // bmp is null when a digit failed to load or merge. AddBmpZone2 has usually
+                    // disposed it already; the repeat Dispose is a no-op.
+                    bmp?.Dispose();
                     bmp = null;
                     
                     foreach (var bm in listBmp)
