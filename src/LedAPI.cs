@@ -201,7 +201,7 @@ namespace JALMENO.LED
 
 
             //初始化 图片类
-            User_Bmp BmpZone = new User_Bmp(); ;
+            User_Bmp BmpZone = new User_Bmp();
             BmpZone.PartInfo.iHeight = tempText.PartInfo.iHeight;
             // The width matches the 6-px bitmaps. Note that the stacked image height is 4 x the
             // digit count, not the zone height.
