@@ -303,7 +303,7 @@ namespace JALMENO.LED
             {
                 throw new LedException("删除节目失败！",ex);
             }
-            if (iItem == 0)
+            if (iItem == EQ_FALSE)
             {
                 throw new LedException("删除节目失败！");
             }
