@@ -6,7 +6,7 @@ using Xunit;
 namespace JALMENO.LED.Tests
 {
     /// <summary>
-    /// J6 to J8: screen control, realtime control and the card configuration.
+    /// Screen control, realtime control and the card configuration.
     /// </summary>
     public class Led2008ControlTests : StandInTest
     {

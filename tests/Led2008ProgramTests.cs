@@ -6,7 +6,7 @@ using Xunit;
 namespace JALMENO.LED.Tests
 {
     /// <summary>
-    /// J2 to J5: programs and their areas built by hand through Led2008.
+    /// Programs and their areas built by hand through Led2008.
     /// </summary>
     public class Led2008ProgramTests : StandInTest
     {

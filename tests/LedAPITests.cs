@@ -7,7 +7,7 @@ using Xunit;
 namespace JALMENO.LED.Tests
 {
     /// <summary>
-    /// J1: LedAPI.UpdateLEDScreen, read back from what the stand-in's cards received.
+    /// LedAPI.UpdateLEDScreen, read back from what the stand-in's cards received.
     /// </summary>
     public class LedAPITests : StandInTest
     {
